@@ -890,7 +890,7 @@ public class GameController : MonoBehaviour
 
 	public void SwitchIntro(bool on)
 	{
-		SetPause(!on);
+		SetPause(on);
 		ScreenGameGUI.SetActive(!on);
 		intro.SetActive(on);
 		Color white = Color.white;
@@ -1103,8 +1103,10 @@ public class GameController : MonoBehaviour
 
 	public void GiveMeSomeMoney()
 	{
-		// This throws if no handler is subscribed to OnClicked, and then the scores are not added.
-		GameController.OnClicked();
+		if (GameController.OnClicked != null)
+		{
+			GameController.OnClicked();
+		}
 		scores += 1000000;
 	}
 

@@ -45,7 +45,7 @@ public class VehicleAirplane : MonoBehaviour
         inAirplane = false;
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
-        pltr.GetComponent<CharacterController>().enabled = false;
+        pltr.GetComponent<CharacterController>().enabled = true;
         btn.transform.localScale = new Vector3(0, 0, 0);
 
         // Keeps only yaw so the player stands upright after leaving.
@@ -72,10 +72,8 @@ public class VehicleAirplane : MonoBehaviour
     {
         h = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal");
         v = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical");
-        // acc and qe are reset every step and never set from input, so throttle and yaw branches
-        // stay idle.
-        acc = 0;
-        qe = 0;
+        acc = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Acc");
+        qe = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("QE");
 
         // Ground test: a 1 unit ray from the wheel downward along its own axis.
         if (Physics.Raycast(wheel.position, -wheel.up, 1f))

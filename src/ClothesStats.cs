@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class ClothesStats : ItemStats
+{
+    public Slot slot;
+    public float AddHealth;
+    public float AddEnergy;
+    public float AddWarm;
+    public float WarmCoaf = 1;
+    public int BagSlotAdd;
+}

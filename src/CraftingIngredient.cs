@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class CraftingIngredient
+{
+    public ItemType type;
+    public int count;
+}

@@ -1,0 +1,26 @@
+public enum ItemType
+{
+    Fists,
+    Stone,
+    Wood,
+    Stick,
+    Flower,
+    Fiber,
+    Iron,
+    Leather,
+    Meat,
+    FriedMeat,
+    Fish,
+    Campfire,
+    Boat,
+    BFloor,
+    BWallWW,
+    BWallWD,
+    BWallS,
+    BWallSWD,
+    BRoofS,
+    well,
+    Bow,
+    Arrow,
+    Jacket
+}

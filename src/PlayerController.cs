@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// The player; tells GameController which trees are in reach.
+/// </summary>
+public class PlayerController : MonoBehaviour
+{
+    public PlayerData playerData;
+    public bool isActive = true;
+    public int money;
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.CompareTag("Tree"))
+        {
+            GameController.Instance.ProcessTree(col, true);
+        }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.CompareTag("Tree"))
+        {
+            GameController.Instance.ProcessTree(col, false);
+        }
+    }
+}
