@@ -10,11 +10,13 @@ public class Creator : MonoBehaviour
     public float distance = 5;
 
     int buildMode;
+    float height;
 
     public void UpdateObj2(GameObject go, int mode)
     {
         obj = go;
         buildMode = mode;
+        height = GameController.Instance.pltr.position.y - go.transform.position.y;
     }
 
     void Update()
@@ -23,11 +25,7 @@ public class Creator : MonoBehaviour
         {
             Transform pltr = GameController.Instance.pltr;
             Vector3 p = pltr.position + pltr.forward * distance;
-            RaycastHit hit;
-            if (Physics.Raycast(pltr.position, Vector3.down, out hit))
-            {
-                p.y = hit.point.y;
-            }
+            p.y = pltr.position.y - height;
             if (buildMode > 0)
             {
                 float grid = GameController.Instance.fbGridSize;

@@ -319,7 +319,9 @@ public static class GameScene
         sticks.P = new[] { 50f, 50f };
         Loot("Carcass", ItemType.Meat, new Vector3(-3, 0.5f, 0), (ItemType.Meat, 2), (ItemType.Leather, 1));
         Loot("Fish", ItemType.Fish, new Vector3(0, 0.5f, 8));
-        Loot("Lake", ItemType.Fish, new Vector3(0, 0.5f, 12), (ItemType.Fish, 1)).IsWater = true;
+        LootItem lake = Loot("Lake", ItemType.Flower, new Vector3(0, 0.5f, 12), (ItemType.Flower, 1));
+        lake.IsWater = true;
+        lake.isFinite = false;
         LootItem treasure = Loot("Treasure", ItemType.Iron, new Vector3(6, 0.5f, 6));
         treasure.IsMoneyTresure = true;
         treasure.money = 500;

@@ -18,7 +18,7 @@ public class PlayerData : MonoBehaviour
     public int travelLevel = 1;
     public int[] counterGathered = new int[Enum.GetValues(typeof(ItemType)).Length];
     public int InventorySize;
-    public int InventoryMaxSize = 12;
+    public int InventoryMaxSize = 24;
     public GameState gameState;
     public RecList recList;
 

@@ -81,11 +81,15 @@ public class Rigidbody : Component
         velocity = (velocity + (f + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * dt) * Math.Max(0, 1 - drag * dt);
         angularVelocity = (angularVelocity + t * dt) * Math.Max(0, 1 - angularDrag * dt);
         transform.position = start + velocity * dt;
-        if (angularVelocity.magnitude > 0) transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt, angularVelocity) * transform.rotation;
         var own = GetComponent<Collider>();
         float bottom = own ? own.Min.y : transform.position.y;
-        if (!Physics.Cast(start, Vector3.down, out var hit, float.PositiveInfinity, transform) || bottom >= hit.point.y) return;
-        transform.position += new Vector3(0, hit.point.y - bottom, 0);
-        velocity.y = Math.Max(velocity.y, 0);
+        if (Physics.Cast(start, Vector3.down, out var hit, float.PositiveInfinity, transform) && bottom < hit.point.y)
+        {
+            // Resting on the collider below, which keeps the body from tipping over.
+            transform.position += new Vector3(0, hit.point.y - bottom, 0);
+            velocity.y = Math.Max(velocity.y, 0);
+            angularVelocity = new Vector3(0, angularVelocity.y, 0);
+        }
+        if (angularVelocity.magnitude > 0) transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt, angularVelocity) * transform.rotation;
     }
 }
