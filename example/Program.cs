@@ -80,6 +80,8 @@ static class Program
 
     static object Parse(string s, Type t) => t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, t, Inv);
 
+    static string Rgba(Color c) => string.Join(" ", new[] { c.r, c.g, c.b, c.a }.Select(v => v.ToString("0.##", Inv)));
+
     static bool Hidden(Transform t) => t != null && (t.localScale == Vector3.zero || Hidden(t.parent));
 
     static void Show()
@@ -93,6 +95,12 @@ static class Program
             var img = g.GetComponent<Image>();
             if (img && img.enabled && img.fillAmount < 1) Console.WriteLine($"fill {g.name}: {img.fillAmount.ToString("F2", Inv)}");
             if (img && img.enabled && img.sprite) Console.WriteLine($"image {g.name}: {img.sprite.name}");
+            if (img && img.enabled && img.color.a > 0 && !img.color.Equals(Color.white)) Console.WriteLine($"color {g.name}: {Rgba(img.color)}");
+            var button = g.GetComponent<Button>();
+            if (button) Console.WriteLine($"button {g.name}: {Rgba(button.colors.normalColor)}");
+            var bar = g.GetComponent<Scrollbar>();
+            if (bar) Console.WriteLine($"scrollbar {g.name}: {bar.size.ToString(Inv)}");
+            if (g.transform is RectTransform || g.GetComponent<SimpleRotate>()) Console.WriteLine($"turn {g.name}: {g.transform.rotation.eulerAngles}");
             var snd = g.GetComponent<AudioSource>();
             if (snd && snd.isPlaying) Console.WriteLine("sound " + g.name);
             if (snd && snd.oneShot) Console.WriteLine($"sound {g.name}: {snd.oneShot.name}");

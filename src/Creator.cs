@@ -16,7 +16,7 @@ public class Creator : MonoBehaviour
     {
         obj = go;
         buildMode = mode;
-        height = GameController.Instance.pltr.position.y - go.transform.position.y;
+        height = go.transform.position.y;
     }
 
     void Update()
@@ -25,7 +25,7 @@ public class Creator : MonoBehaviour
         {
             Transform pltr = GameController.Instance.pltr;
             Vector3 p = pltr.position + pltr.forward * distance;
-            p.y = pltr.position.y - height;
+            p.y = height;
             if (buildMode > 0)
             {
                 float grid = GameController.Instance.fbGridSize;

@@ -187,6 +187,7 @@ public static class GameScene
         recipes.recipesGridTrf = Make("Recipes", recipes.gameObject).transform;
         recipes.buttonNames = new[] { "Survival", "Building" };
         recipes.btnsHighlights = new[] { Img("TabSurvival", recipes.gameObject), Img("TabBuilding", recipes.gameObject) };
+        recipes.btnsHighlights[0].sprite = recipes.btnsHighlights[1].sprite = new Sprite { name = "Highlight" };
         RecipeDetails details = Make("RecipeDetails", inventory).AddComponent<RecipeDetails>();
         details.text = details.gameObject.AddComponent<Text>();
         GameObject boxPanel = Panel("BoxPanel", canvas, false);

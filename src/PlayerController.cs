@@ -1,13 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The player; tells GameController which trees are in reach.
+/// The player; keeps the money of the save and tells GameController which trees are in reach.
 /// </summary>
 public class PlayerController : MonoBehaviour
 {
     public PlayerData playerData;
     public bool isActive = true;
     public int money;
+
+    void Awake()
+    {
+        money = PlayerPrefs.GetInt("money", 0);
+    }
 
     void OnTriggerEnter(Collider col)
     {

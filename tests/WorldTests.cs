@@ -314,11 +314,13 @@ public class WorldTests : GameTest
     [Fact]
     public void LoadMenuKeepsTheMoney()
     {
-        Play();
-        gc.playerController.money = 33;
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("money", 33);
+        Start(fresh: false);
+        gc.playerController.money += 7;
         gc.LoadMenu();
         Engine.Frame();
-        Assert.Equal(33, PlayerPrefs.GetInt("money"));
+        Assert.Equal(40, PlayerPrefs.GetInt("money"));
         Assert.True(GameController.Instance == null);
     }
 
