@@ -309,8 +309,9 @@ public class GameController : MonoBehaviour
 		playerData.InventorySize = InventoryBackpack.Instance.itemsDictionary.Count;
 		foreach (ItemType value4 in Enum.GetValues(typeof(ItemType)))
 		{
-			// Every saved unit is re-added one call at a time with notify off, so a stack of 50
-			// costs 50 LootTheItem calls and respects the same capacity check as normal looting.
+			// Every saved unit not already held (the starting Fists) is re-added one call at a time
+			// with notify off, so a stack of 50 costs 50 LootTheItem calls and respects the same
+			// capacity check as normal looting.
 			LoadItem(value4);
 		}
 		for (int i = 0; i < weaponController.weapons.Length; i++)
@@ -404,7 +405,7 @@ public class GameController : MonoBehaviour
 	private void LoadItem(ItemType it)
 	{
 		int num = ((!PlayerPrefs.HasKey("item" + (int)it)) ? 0 : PlayerPrefs.GetInt("item" + (int)it));
-		for (int i = 0; i < num; i++)
+		for (int i = (InventoryBackpack.Instance.itemsDictionary.ContainsKey(it) ? InventoryBackpack.Instance.itemsDictionary[it].count : 0); i < num; i++)
 		{
 			LootTheItem(it, notify: false);
 		}
@@ -435,15 +436,16 @@ public class GameController : MonoBehaviour
 
 	public void Cook()
 	{
-		bool flag = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat);
-		// ContainsKey alone is checked here, so a Meat entry with count 0 still passes;
-		// ConsumeItem then returns false while the FriedMeat is already granted.
+		bool flag = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
 		if (flag && canCook)
 		{
 			LootTheItem(ItemType.FriedMeat);
-			ConsumeItem(ItemType.Meat);
-			weaponController.CloseInventory();
-			soundFry.Play();
+			if (canloot)
+			{
+				ConsumeItem(ItemType.Meat);
+				weaponController.CloseInventory();
+				soundFry.Play();
+			}
 		}
 	}
 
@@ -524,9 +526,6 @@ public class GameController : MonoBehaviour
 
 	public void ProcessLoot(Collider other, bool isEnter)
 	{
-		// The loot button follows the latest enter or exit event alone, so leaving one of two
-		// overlapping loot zones hides it while the other is still in range.
-		btnLoot.SetActive(isEnter);
 		if (isEnter)
 		{
 			if (!lootsInRange.Contains(other))
@@ -538,6 +537,7 @@ public class GameController : MonoBehaviour
 		{
 			lootsInRange.Remove(other);
 		}
+		btnLoot.SetActive(lootsInRange.Count((Collider l) => l != null) > 0);
 	}
 
 	public void ProcessTree(Collider other, bool isEnter)
@@ -1094,10 +1094,6 @@ public class GameController : MonoBehaviour
 	private void FixedUpdate()
 	{
 		playerData.UpdateStats();
-		if (Input.GetKeyDown(KeyCode.P))
-		{
-			GiveMeSomeMoney();
-		}
 		DayNightIndicatorControl();
 	}
 
@@ -1112,6 +1108,10 @@ public class GameController : MonoBehaviour
 
 	private void Update()
 	{
+		if (Input.GetKeyDown(KeyCode.P))
+		{
+			GiveMeSomeMoney();
+		}
 		if (cccrtb)
 		{
 			cccrt += Time.unscaledDeltaTime;

@@ -46,6 +46,7 @@ public class VehicleAirplane : MonoBehaviour
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
         pltr.GetComponent<CharacterController>().enabled = true;
+        pltr.GetComponent<AudioSource>().enabled = true;
         btn.transform.localScale = new Vector3(0, 0, 0);
 
         // Keeps only yaw so the player stands upright after leaving.

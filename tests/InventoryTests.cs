@@ -164,6 +164,11 @@ public class InventoryTests : GameTest
         Assert.Equal(1, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.FriedMeat));
         Assert.True(gc.soundFry.isPlaying);
+        gc.ConsumeItem(ItemType.FriedMeat);
+        gc.playerData.InventoryMaxSize = gc.playerData.InventorySize;
+        gc.Cook();
+        Assert.Equal(1, Count(ItemType.Meat));
+        Assert.Equal(0, Count(ItemType.FriedMeat));
         Trigger("Campfire", false);
         Assert.False(gc.canCook);
         Assert.False(gc.CookButton.activeSelf);

@@ -83,6 +83,7 @@ public class WorldTests : GameTest
         Assert.Equal(3, gc.Day);
         Assert.InRange(gc.daynight.stime, 200, 201);
         Assert.Equal(5, Count(ItemType.Wood));
+        Assert.Equal(1, Count(ItemType.Fists));
         Assert.Equal(1, Count(ItemType.BFloor));
         Assert.Equal("Jacket", gc.Body.SlotImage.sprite.name);
         Assert.Equal(120, gc.playerData.healthMax);
@@ -279,6 +280,7 @@ public class WorldTests : GameTest
         gc.buttonExitFromVehicle.GetComponent<ButtonBoat>().ExitVehicle();
         Assert.False(airplane.inAirplane);
         Assert.True(gc.pltr.GetComponent<CharacterController>().enabled);
+        Assert.True(gc.pltr.GetComponent<AudioSource>().enabled);
         Assert.Equal(Vector3.zero, gc.buttonExitFromVehicle.transform.localScale);
         Engine.Frame();
         Trigger("Airplane", true);
