@@ -182,9 +182,9 @@ public class GameController : MonoBehaviour
 
 	private bool doMakeBots;
 
-	private float cccrt;
+	private float reloadTimer;
 
-	private bool cccrtb;
+	private bool isReloading;
 
 	private GameObject go;
 
@@ -292,27 +292,27 @@ public class GameController : MonoBehaviour
 		scores = PlayerPrefs.GetInt("scores", 0);
 		float stime = ((!PlayerPrefs.HasKey("daytime")) ? GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().offsetDayInGrad : PlayerPrefs.GetFloat("daytime"));
 		GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().stime = stime;
-		foreach (Slot value2 in Enum.GetValues(typeof(Slot)))
+		foreach (Slot slot in Enum.GetValues(typeof(Slot)))
 		{
-			if (PlayerPrefs.HasKey(value2.ToString()))
+			if (PlayerPrefs.HasKey(slot.ToString()))
 			{
-				Slots.Add(value2, ItemsSetup.Instance.GetType(PlayerPrefs.GetString(value2.ToString())));
+				Slots.Add(slot, ItemsSetup.Instance.GetType(PlayerPrefs.GetString(slot.ToString())));
 			}
 		}
-		foreach (ItemType value3 in Slots.Values)
+		foreach (ItemType type in Slots.Values)
 		{
-			LoadWear(value3);
+			LoadWear(type);
 		}
 		// Inventory size is taken from the backpack as it stands after the starting loot, before
 		// saved items are added, so LootTheItem can count each new item type against
 		// InventoryMaxSize.
 		playerData.InventorySize = InventoryBackpack.Instance.itemsDictionary.Count;
-		foreach (ItemType value4 in Enum.GetValues(typeof(ItemType)))
+		foreach (ItemType type in Enum.GetValues(typeof(ItemType)))
 		{
 			// Every saved unit not already held (the starting Fists) is re-added one call at a time
 			// with notify off, so a stack of 50 costs 50 LootTheItem calls and respects the same
 			// capacity check as normal looting.
-			LoadItem(value4);
+			LoadItem(type);
 		}
 		for (int i = 0; i < weaponController.weapons.Length; i++)
 		{
@@ -373,9 +373,9 @@ public class GameController : MonoBehaviour
 		}
 		// Every item type gets a key, written as 0 when absent, so an item dropped since the last
 		// save does not come back on load.
-		foreach (ItemType value in Enum.GetValues(typeof(ItemType)))
+		foreach (ItemType type in Enum.GetValues(typeof(ItemType)))
 		{
-			SaveItem(value);
+			SaveItem(type);
 		}
 		// Only occupied slots are written. A slot emptied since the last save keeps its old key,
 		// and the load step, which reads any slot key present, would restore it.
@@ -404,8 +404,8 @@ public class GameController : MonoBehaviour
 
 	private void LoadItem(ItemType it)
 	{
-		int num = ((!PlayerPrefs.HasKey("item" + (int)it)) ? 0 : PlayerPrefs.GetInt("item" + (int)it));
-		for (int i = (InventoryBackpack.Instance.itemsDictionary.ContainsKey(it) ? InventoryBackpack.Instance.itemsDictionary[it].count : 0); i < num; i++)
+		int savedCount = ((!PlayerPrefs.HasKey("item" + (int)it)) ? 0 : PlayerPrefs.GetInt("item" + (int)it));
+		for (int i = (InventoryBackpack.Instance.itemsDictionary.ContainsKey(it) ? InventoryBackpack.Instance.itemsDictionary[it].count : 0); i < savedCount; i++)
 		{
 			LootTheItem(it, notify: false);
 		}
@@ -436,8 +436,8 @@ public class GameController : MonoBehaviour
 
 	public void Cook()
 	{
-		bool flag = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
-		if (flag && canCook)
+		bool hasMeat = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat) && InventoryBackpack.Instance.itemsDictionary[ItemType.Meat].count > 0;
+		if (hasMeat && canCook)
 		{
 			LootTheItem(ItemType.FriedMeat);
 			if (canloot)
@@ -570,46 +570,46 @@ public class GameController : MonoBehaviour
 		if (lootsInRange.Count((Collider l) => l != null) > 0)
 		{
 			Collider collider = lootsInRange.FirstOrDefault((Collider l) => l != null);
-			LootItem component = collider.GetComponent<LootItem>();
-			if (component != null)
+			LootItem lootItem = collider.GetComponent<LootItem>();
+			if (lootItem != null)
 			{
-				if (!component.IsMoneyTresure)
+				if (!lootItem.IsMoneyTresure)
 				{
-					if (component.doDestroyObject)
+					if (lootItem.doDestroyObject)
 					{
 						weaponController.playingPanel.SetActive(value: true);
-						if (component.type == ItemType.Fish)
+						if (lootItem.type == ItemType.Fish)
 						{
 							// A fish is kept with a 20% chance; the fish object is destroyed
 							// either way.
 							if (UnityEngine.Random.Range(0, 100) < 20)
 							{
-								LootTheItem(component);
+								LootTheItem(lootItem);
 							}
 						}
 						else
 						{
-							for (int i = 0; i < component.whatToLoot.Count; i++)
+							for (int i = 0; i < lootItem.whatToLoot.Count; i++)
 							{
-								int num = component.startCount[i];
+								int count = lootItem.startCount[i];
 								// Each entry yields startCount guaranteed units plus one roll at P
 								// percent for each j from startCount+1 up to count-1. With
 								// startCount 1, count 4 and P 50, two rolls run, giving 1 to 3
 								// units.
-								for (int j = component.startCount[i] + 1; j < component.whatToLoot[i].count; j++)
+								for (int j = lootItem.startCount[i] + 1; j < lootItem.whatToLoot[i].count; j++)
 								{
-									if (UnityEngine.Random.Range(0, 100) < component.P[i])
+									if (UnityEngine.Random.Range(0, 100) < lootItem.P[i])
 									{
-										num++;
+										count++;
 									}
 								}
-								LootTheItem(component.whatToLoot[i].type, num);
+								LootTheItem(lootItem.whatToLoot[i].type, count);
 							}
 						}
 						SetPause(on: false);
-						if (!component.IsWater)
+						if (!lootItem.IsWater)
 						{
-							UnityEngine.Object.Destroy(component.gameObject);
+							UnityEngine.Object.Destroy(lootItem.gameObject);
 						}
 						btnLoot.SetActive(value: false);
 					}
@@ -618,18 +618,18 @@ public class GameController : MonoBehaviour
 						SetPause(on: true);
 						weaponController.BoxPanel.SetActive(value: true);
 						weaponController.playingPanel.SetActive(value: false);
-						Loot2backpack(component);
+						Loot2backpack(lootItem);
 						btnLoot.SetActive(value: false);
 					}
 				}
 				else
 				{
-					scores += component.money;
+					scores += lootItem.money;
 				}
 			}
 			// Finite loot, or a collider with no LootItem, leaves the list only when the backpack
 			// accepted the last item; otherwise it stays in range to be tried again.
-			if (canloot && ((component == null || component.isFinite) && lootsInRange.Contains(collider)))
+			if (canloot && ((lootItem == null || lootItem.isFinite) && lootsInRange.Contains(collider)))
 			{
 				lootsInRange.Remove(collider);
 			}
@@ -656,14 +656,14 @@ public class GameController : MonoBehaviour
 		BoxPack.Instance.MaxSize = item.MaxSize;
 		BoxPack.Instance.CurrentSize = item.CurrenSize;
 		InventoryBackpackBox.Instance.GatherAllitem();
-		ItemType[] array = new ItemType[item.whatToLoot.Count];
-		int[] array2 = new int[item.whatToLoot.Count];
+		ItemType[] types = new ItemType[item.whatToLoot.Count];
+		int[] counts = new int[item.whatToLoot.Count];
 		for (int i = 0; i < item.whatToLoot.Count; i++)
 		{
-			array[i] = item.whatToLoot[i].type;
-			array2[i] = item.whatToLoot[i].count;
+			types[i] = item.whatToLoot[i].type;
+			counts[i] = item.whatToLoot[i].count;
 		}
-		Loot2backpack(array, array2);
+		Loot2backpack(types, counts);
 	}
 
 	public void Loot2backpack(ItemType[] type, int[] count)
@@ -674,26 +674,26 @@ public class GameController : MonoBehaviour
 
 	public void poot2backpack()
 	{
-		List<ItemType> list = new List<ItemType>();
-		List<int> list2 = new List<int>();
-		foreach (ItemType value in Enum.GetValues(typeof(ItemType)))
+		List<ItemType> types = new List<ItemType>();
+		List<int> counts = new List<int>();
+		foreach (ItemType type in Enum.GetValues(typeof(ItemType)))
 		{
-			if (BoxPack.Instance.itemsDictionary.ContainsKey(value))
+			if (BoxPack.Instance.itemsDictionary.ContainsKey(type))
 			{
-				list.Add(value);
-				list2.Add(BoxPack.Instance.itemsDictionary[value].count);
+				types.Add(type);
+				counts.Add(BoxPack.Instance.itemsDictionary[type].count);
 			}
 		}
-		poot2backpack(list, list2);
+		poot2backpack(types, counts);
 		// After the box contents are copied back into the loot's whatToLoot, both box views are
 		// emptied for every known item type so the next container opens clean.
 		foreach (ItemType key in ItemsSetup.Instance.itemsDictionary.Keys)
 		{
 			BoxPack.Instance.RemoveItem(key, removeTotally: true);
 		}
-		foreach (ItemType key2 in ItemsSetup.Instance.itemsDictionary.Keys)
+		foreach (ItemType key in ItemsSetup.Instance.itemsDictionary.Keys)
 		{
-			InventoryBackpackBox.Instance.RemoveItem(key2, removeTotally: true);
+			InventoryBackpackBox.Instance.RemoveItem(key, removeTotally: true);
 		}
 	}
 
@@ -777,10 +777,9 @@ public class GameController : MonoBehaviour
 		{
 			// The hot panel receives the count after removal, which this computes ahead of
 			// RemoveItem.
-			int num = InventoryBackpack.Instance.itemsDictionary[type].count;
-			num--;
+			int count = InventoryBackpack.Instance.itemsDictionary[type].count - 1;
 			InventoryBackpack.Instance.RemoveItem(type);
-			InventoryHotPanel.Instance.UpdateItemCount(type, num);
+			InventoryHotPanel.Instance.UpdateItemCount(type, count);
 			RecipeDetails.Instance.UpdateCount();
 			RecipesWindow.Instance.UpdateAvailability(true);
 			return true;
@@ -893,12 +892,12 @@ public class GameController : MonoBehaviour
 		SetPause(on);
 		ScreenGameGUI.SetActive(!on);
 		intro.SetActive(on);
-		Color white = Color.white;
+		Color color = Color.white;
 		if (on)
 		{
-			white.a = 0f;
+			color.a = 0f;
 		}
-		joy.transform.GetChild(0).GetComponent<Image>().color = white;
+		joy.transform.GetChild(0).GetComponent<Image>().color = color;
 	}
 
 	public void OpenTutor()
@@ -991,9 +990,9 @@ public class GameController : MonoBehaviour
 		PlayerPrefs.DeleteKey("Energy");
 		PlayerPrefs.DeleteKey("Fullnes");
 		PlayerPrefs.DeleteKey("Warm");
-		foreach (ItemType value in Enum.GetValues(typeof(ItemType)))
+		foreach (ItemType type in Enum.GetValues(typeof(ItemType)))
 		{
-			ClearItem(value);
+			ClearItem(type);
 		}
 		foreach (Slot key in Slots.Keys)
 		{
@@ -1003,7 +1002,7 @@ public class GameController : MonoBehaviour
 		PlayerPrefs.SetInt("t", 1);
 		// The scene reload is delayed by 0.7 s of unscaled time in Update, so it still happens
 		// while the game is paused at timeScale 0.
-		cccrtb = true;
+		isReloading = true;
 	}
 
 	private void ClearItem(ItemType it)
@@ -1112,14 +1111,14 @@ public class GameController : MonoBehaviour
 		{
 			GiveMeSomeMoney();
 		}
-		if (cccrtb)
+		if (isReloading)
 		{
-			cccrt += Time.unscaledDeltaTime;
-			if (cccrt > 0.7f)
+			reloadTimer += Time.unscaledDeltaTime;
+			if (reloadTimer > 0.7f)
 			{
 				Application.LoadLevel("game");
 				Time.timeScale = 1f;
-				cccrtb = false;
+				isReloading = false;
 			}
 		}
 	}
