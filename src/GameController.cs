@@ -254,8 +254,8 @@ public class GameController : MonoBehaviour
 		while (playerXP >= playerXPtogetLVL)
 		{
 			playerLVL++;
-			playerXPtogetLVL = (int)((float)playerLVL * Mathf.Sqrt(playerLVL)) * 15;
-			playerXPtogetLVLprev = (int)((float)(playerLVL - 1) * Mathf.Sqrt(playerLVL - 1)) * 15;
+			playerXPtogetLVL = (int)(playerLVL * Mathf.Sqrt(playerLVL)) * 15;
+			playerXPtogetLVLprev = (int)((playerLVL - 1) * Mathf.Sqrt(playerLVL - 1)) * 15;
 		}
 	}
 
@@ -287,8 +287,8 @@ public class GameController : MonoBehaviour
 		// Thresholds are not saved; they are rebuilt from the saved level with the same formula
 		// PlayerXPAdd uses, so both places must change together. At level 1 the previous threshold
 		// is 0*0*15 = 0.
-		playerXPtogetLVL = (int)((float)playerLVL * Mathf.Sqrt(playerLVL)) * 15;
-		playerXPtogetLVLprev = (int)((float)(playerLVL - 1) * Mathf.Sqrt(playerLVL - 1)) * 15;
+		playerXPtogetLVL = (int)(playerLVL * Mathf.Sqrt(playerLVL)) * 15;
+		playerXPtogetLVLprev = (int)((playerLVL - 1) * Mathf.Sqrt(playerLVL - 1)) * 15;
 		scores = PlayerPrefs.GetInt("scores", 0);
 		float stime = ((!PlayerPrefs.HasKey("daytime")) ? GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().offsetDayInGrad : PlayerPrefs.GetFloat("daytime"));
 		GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().stime = stime;
@@ -341,7 +341,7 @@ public class GameController : MonoBehaviour
 			// ground.
 			Vector3 position = new Vector3(PlayerPrefs.GetInt("PPX"), PlayerPrefs.GetInt("PPY") + 1, PlayerPrefs.GetInt("PPZ"));
 			Vector3 euler = new Vector3(PlayerPrefs.GetInt("PRX"), PlayerPrefs.GetInt("PRY"), PlayerPrefs.GetInt("PRZ"));
-			GameObject.Find("FPSController").transform.position = position + new Vector3(0f, 1f, 0f);
+			GameObject.Find("FPSController").transform.position = position + Vector3.up;
 			GameObject.Find("FPSController").transform.rotation = Quaternion.Euler(euler);
 		}
 	}
@@ -478,7 +478,7 @@ public class GameController : MonoBehaviour
 		if (go != null)
 		{
 			isBuild = true;
-			go = UnityEngine.Object.Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
+			go = Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
 			creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
 		}
 		else
@@ -494,9 +494,9 @@ public class GameController : MonoBehaviour
 			if (type >= 0)
 			{
 				creator.obj = go;
-				btnCreator.transform.localScale = new Vector3(1f, 1f, 1f);
-				btnCreatorCancel.transform.localScale = new Vector3(1f, 1f, 1f);
-				Slider.transform.localScale = new Vector3(1f, 1f, 1f);
+				btnCreator.transform.localScale = Vector3.one;
+				btnCreatorCancel.transform.localScale = Vector3.one;
+				Slider.transform.localScale = Vector3.one;
 				creator.objtype = it;
 			}
 		}
@@ -515,12 +515,7 @@ public class GameController : MonoBehaviour
 		// below the player nothing is created.
 		if (Physics.Raycast(playerController.transform.position, Vector3.down, out hitInfo))
 		{
-			GameObject prefab = itemStats.prefab;
-			Quaternion rotation = itemStats.prefab.transform.rotation;
-			Vector3 voffset = new Vector3(0f, 0f, 0f);
-			bool isBuild = true;
-			int type2 = 1;
-			CreateObject(itemStats.type, prefab, rotation, voffset, isBuild, type2);
+			CreateObject(itemStats.type, itemStats.prefab, itemStats.prefab.transform.rotation, Vector3.zero, isBuild: true, type: 1);
 		}
 	}
 
@@ -609,7 +604,7 @@ public class GameController : MonoBehaviour
 						SetPause(on: false);
 						if (!lootItem.IsWater)
 						{
-							UnityEngine.Object.Destroy(lootItem.gameObject);
+							Destroy(lootItem.gameObject);
 						}
 						btnLoot.SetActive(value: false);
 					}
@@ -803,7 +798,7 @@ public class GameController : MonoBehaviour
 		InventoryItem item = InventoryBackpack.Instance.itemsDictionary[type];
 		// A copy of the backpack item goes to the equipped view so the backpack entry itself stays
 		// put; it still points back to the backpack as its parent.
-		item = UnityEngine.Object.Instantiate(item);
+		item = Instantiate(item);
 		item.parentInventory = InventoryBackpack.Instance;
 		InventoryEquipped.Instance.AddItem(item);
 		weaponController.ChangeWeaponTo(type, closeInventory);
@@ -1098,9 +1093,9 @@ public class GameController : MonoBehaviour
 
 	public void GiveMeSomeMoney()
 	{
-		if (GameController.OnClicked != null)
+		if (OnClicked != null)
 		{
-			GameController.OnClicked();
+			OnClicked();
 		}
 		scores += 1000000;
 	}

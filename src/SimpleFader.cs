@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class SimpleFader : MonoBehaviour {
 
     public float timer;
-    public Color color = new Color(1,1,1, 1f);
+    public Color color = Color.white;
     public float speed = 1;
 
     Image img;
@@ -36,7 +36,7 @@ public class SimpleFader : MonoBehaviour {
         {
             timer = 0;
             // Once finished the image is fully transparent black.
-            color = new Color(0, 0, 0, 0);
+            color = Color.clear;
         }
 
         img.color = color;

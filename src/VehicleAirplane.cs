@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class VehicleAirplane : MonoBehaviour 
 {
-    Vector3 vdown = new Vector3(0, -1, 0);
+    Vector3 vdown = Vector3.down;
 
     public float timer;
     public bool inAirplane;
@@ -47,7 +47,7 @@ public class VehicleAirplane : MonoBehaviour
         pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = true;
         pltr.GetComponent<CharacterController>().enabled = true;
         pltr.GetComponent<AudioSource>().enabled = true;
-        btn.transform.localScale = new Vector3(0, 0, 0);
+        btn.transform.localScale = Vector3.zero;
 
         // Keeps only yaw so the player stands upright after leaving.
         pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
@@ -63,7 +63,7 @@ public class VehicleAirplane : MonoBehaviour
             pltr.GetComponent<AudioSource>().enabled = false;
             pltr.GetComponent<Rigidbody>().useGravity = false;
             pltr.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().m_UseHeadBob = false;
-            btn.transform.localScale = new Vector3(1, 1, 1);
+            btn.transform.localScale = Vector3.one;
             pltr.rotation = Quaternion.Euler(pltr.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, pltr.rotation.eulerAngles.z);
             btn.GetComponent<ButtonBoat>().boat = this.gameObject;
         }
