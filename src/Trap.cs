@@ -9,11 +9,11 @@ public class Trap : MonoBehaviour {
     public Transform p1;
     public Transform p2;
 
-    bool b;
+    bool isSprung;
 
     private void Update()
     {
-        if (b)
+        if (isSprung)
         {
             life -= Time.deltaTime;
             if (life < 0)
@@ -25,7 +25,7 @@ public class Trap : MonoBehaviour {
 
     private void OnTriggerEnter(Collider col)
     {
-        if (!b)
+        if (!isSprung)
         {
             if (col.CompareTag("Animal") || col.CompareTag("Bot"))
             {
@@ -38,8 +38,8 @@ public class Trap : MonoBehaviour {
                 p1.Rotate(-90, 0, 0);
                 p2.Rotate(90, 0, 0);
 
-                // b makes the trap fire only once.
-                b = true;
+                // isSprung makes the trap fire only once.
+                isSprung = true;
             }
         }
     }

@@ -26,7 +26,7 @@ public class VehicleAirplane : MonoBehaviour
     float v;
     float acc;
     float acct;
-    float accc;
+    float throttle;
     float qe;
 
     void Awake()
@@ -109,30 +109,30 @@ public class VehicleAirplane : MonoBehaviour
 
                 if (Mathf.Abs(acc) > 0.1f)
                 {
-                    // accc ramps up one per second to a maximum of 5 and drains at a quarter that
-                    // rate.
-                    accc +=Time.fixedDeltaTime;
-                    if (accc > 5)
+                    // throttle ramps up one per second to a maximum of 5 and drains at a quarter
+                    // that rate.
+                    throttle +=Time.fixedDeltaTime;
+                    if (throttle > 5)
                     {
-                        accc = 5;
+                        throttle = 5;
                     }
 
-                    rb.AddForce(transform.up * accc / 4.5f);
+                    rb.AddForce(transform.up * throttle / 4.5f);
                     transform.Rotate(speedRot * -0.011f * Time.fixedDeltaTime, 0, 0);
                 }
                 else
                 {
-                    accc -= Time.fixedDeltaTime*0.25f;
-                    if (accc < 0)
+                    throttle -= Time.fixedDeltaTime*0.25f;
+                    if (throttle < 0)
                     {
-                        accc = 0;
+                        throttle = 0;
                     }
                 }
 
 
                 // Constant half-speed thrust keeps the plane moving while airborne.
                 rb.AddForce(transform.forward * speed * 0.5f);
-                rb.AddForce(transform.forward * speed * accc / 5);
+                rb.AddForce(transform.forward * speed * throttle / 5);
             }
             else
             {
@@ -151,10 +151,10 @@ public class VehicleAirplane : MonoBehaviour
 
                 if (Mathf.Abs(acc) > 0.1f)
                 {
-                    accc += Time.fixedDeltaTime;
-                    if (accc > 5)
+                    throttle += Time.fixedDeltaTime;
+                    if (throttle > 5)
                     {
-                        accc = 5;
+                        throttle = 5;
                     }
 
                     rb.AddForce(transform.up * rb.velocity.sqrMagnitude * 0.15f * acc);
@@ -162,14 +162,14 @@ public class VehicleAirplane : MonoBehaviour
                 }
                 else
                 {
-                    accc -= Time.fixedDeltaTime*0.25f;
-                    if (accc < 0)
+                    throttle -= Time.fixedDeltaTime*0.25f;
+                    if (throttle < 0)
                     {
-                        accc = 0;
+                        throttle = 0;
                     }
                 }
 
-                rb.AddForce(transform.forward * speed * accc / 5);
+                rb.AddForce(transform.forward * speed * throttle / 5);
             }
         }
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-10: start, intro, loot, container, craft, cook, eat, wear, equip, build.
+/// Start, intro, loot, container, craft, cook, eat, wear, equip, build.
 /// </summary>
 public class InventoryTests : GameTest
 {

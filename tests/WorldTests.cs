@@ -4,7 +4,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-24: harvest, levels, save, new game, survive, revive, sleep, day, HUD, trap,
+/// Harvest, levels, save, new game, survive, revive, sleep, day, HUD, trap,
 /// underwater, airplane, dev helpers, menu.
 /// </summary>
 public class WorldTests : GameTest
